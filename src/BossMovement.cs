@@ -15,16 +15,13 @@ public class BossMovement : MonoBehaviour
     {
         bossAnim = GetComponent<Animator>();
         isAttacking = false;
-    }
-    void Update()
-    {
-        // A new BossRotating chain starts every frame, so many overlapping cycles run at once,
-        // each one second behind its start.
+        // One cycle starts here; BossFirstIdle starts the next, so the cycle repeats itself.
         StartCoroutine(BossRotating());
     }
     IEnumerator BossFirstIdle(){
         yield return new WaitForSeconds(2f);
         bossAnim.SetBool("isRotatingAgain", false);
+        StartCoroutine(BossRotating());
     }
     /// <summary>
     /// Each step waits and then starts the next: 1s, 2s, 1s, 2s, turning the boss one way and then

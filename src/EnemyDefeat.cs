@@ -25,9 +25,11 @@ public class EnemyDefeat : MonoBehaviour
     {
         if (other.gameObject.tag == "Player"){
             playerAnim.SetBool("isAttacking", true);
-            // numberOfEnemies is a field on each guard's own EnemyMovement, so guards only share a
-            // count if each has the same value set.
-            enemyMove.numberOfEnemies--;
+            // Each guard's EnemyMovement holds the count of guards left, so a defeat lowers it on
+            // every guard and all of them keep the same count.
+            foreach (EnemyMovement guard in FindObjectsOfType<EnemyMovement>()){
+                guard.numberOfEnemies--;
+            }
             StartCoroutine(IsDefeated());
             gm.PlayerAttack();
             // The count is checked after being decreased: with 1 left, this defeat brings it to 0

@@ -75,9 +75,10 @@ public class GameManager : MonoBehaviour
         controlsMenu.SetActive(false);
         startMenu.SetActive(true);
     }
-    public void Damage(){
-        // heartControl and damage are private and never assigned in this class, so both must be
-        // set before this runs.
+    public void Damage(DamageController bullet){
+        // The bullet that reached the player, and the hearts on the health HUD.
+        damage = bullet;
+        heartControl = healthSystem.GetComponent<HealthCounter>();
         heartControl.playerHealth = heartControl.playerHealth - damage.bulletDamage;
         heartControl.UpdateHealth();
     }

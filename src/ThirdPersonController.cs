@@ -49,11 +49,10 @@ public class ThirdPersonController : MonoBehaviour
                 // upward.
                 velocity.y = Mathf.Sqrt (jumpHeight * -2f * gravity);
             }
-        // Gravity and jumping only apply while there is movement input, since this sits inside the
-        // input check.
+        }
+        // Gravity and the vertical move apply every frame; only the jump needs movement input.
         velocity.y += gravity * Time.deltaTime;
         controller.Move(velocity * Time.deltaTime);
-        }
         // Holding C crouches at speed 3; letting go restores speed 12, overwriting any value set
         // in the inspector.
         if(Input.GetKey(KeyCode.C) && !isCrouching){

@@ -18,6 +18,7 @@ public class DamageController : MonoBehaviour
     {
         if (other.gameObject.tag == "Player"){
             bulletMesh.enabled = false;
+            GameManager.Instance.Damage(this);
             Destroy(gameObject);
         }
     }
