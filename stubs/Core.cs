@@ -64,7 +64,7 @@ namespace UnityEngine
         public void SetActive(bool value)
         {
             active = value;
-            foreach (var part in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).ToList())
+            foreach (var part in Engine.objects.Where(o => o.activeInHierarchy && o.transform.IsChildOf(transform)).SelectMany(o => o.components).ToList())
             {
                 part.Awaken();
             }
@@ -203,7 +203,7 @@ namespace UnityEngine
         public static readonly HashSet<string> buttonsDown = new HashSet<string>();
 
         public static float GetAxis(string axisName) => axes.GetValueOrDefault(axisName);
-        public static float GetAxisRaw(string axisName) => axes.GetValueOrDefault(axisName);
+        public static float GetAxisRaw(string axisName) => GetAxis(axisName);
         public static bool GetKey(KeyCode key) => keys.Contains(key);
         public static bool GetButtonDown(string buttonName) => buttonsDown.Contains(buttonName);
     }
@@ -276,8 +276,9 @@ namespace UnityEngine
             }
         }
 
-        internal static IEnumerable<Collider> Colliders() =>
-            objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components).OfType<Collider>().Where(c => c.enabled && c.started);
+        internal static IEnumerable<Collider> Colliders() => objects.SelectMany(o => o.components).OfType<Collider>().Where(Live);
+
+        private static bool Live(Collider c) => c.enabled && c.started && c.gameObject.activeInHierarchy;
 
         private static void Remove(GameObject obj)
         {
@@ -304,7 +305,12 @@ namespace UnityEngine
                 for (int j = i + 1; j < live.Count; j++)
                 {
                     Collider a = live[i], b = live[j];
-                    if (a.gameObject == b.gameObject || !a.Overlaps(b) || !now.Add((a, b)) || touching.Contains((a, b)))
+                    if (a.gameObject == b.gameObject || !a.Overlaps(b))
+                    {
+                        continue;
+                    }
+                    now.Add((a, b));
+                    if (touching.Contains((a, b)))
                     {
                         continue;
                     }
@@ -324,7 +330,7 @@ namespace UnityEngine
             touching = now;
             foreach (var (a, b) in gone)
             {
-                if ((a.isTrigger || b.isTrigger) && Colliders().Contains(a) && Colliders().Contains(b))
+                if ((a.isTrigger || b.isTrigger) && Live(a) && Live(b))
                 {
                     Send(a.gameObject, "OnTriggerExit", b);
                     Send(b.gameObject, "OnTriggerExit", a);
