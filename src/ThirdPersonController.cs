@@ -20,6 +20,7 @@ public class ThirdPersonController : MonoBehaviour
     private Vector3 velocity;
     private bool isGrounded;
     private bool isCrouching;
+    private float walkSpeed;
     private float turnSmoothVelocity;
 
     void Update()
@@ -53,16 +54,16 @@ public class ThirdPersonController : MonoBehaviour
         // Gravity and the vertical move apply every frame; only the jump needs movement input.
         velocity.y += gravity * Time.deltaTime;
         controller.Move(velocity * Time.deltaTime);
-        // Holding C crouches at speed 3; letting go restores speed 12, overwriting any value set
-        // in the inspector.
+        // Holding C crouches at speed 3; letting go restores the speed from before the crouch.
         if(Input.GetKey(KeyCode.C) && !isCrouching){
             playerAnim.SetBool("isHiding", true);
+            walkSpeed = speed;
             speed = 3f;
             isCrouching = true;
         }
         if(!Input.GetKey(KeyCode.C) && isCrouching){
             playerAnim.SetBool("isHiding", false);
-            speed = 12f;
+            speed = walkSpeed;
             isCrouching = false;
         }
     }
