@@ -61,7 +61,7 @@ public class EnemyMovement : MonoBehaviour
         groundDeltaPosition.y = Vector3.Dot(transform.forward, worldDeltaPosition);
         // Dividing by a near-zero frame time would blow up the speed, so below 1e-5 seconds the
         // velocity is zero.
-        velocity = (Time.deltaTime > 1e-5f) ? groundDeltaPosition / Time.deltaTime : velocity = Vector2.zero;
+        velocity = (Time.deltaTime > 1e-5f) ? groundDeltaPosition / Time.deltaTime : Vector2.zero;
 
         // The walk animation plays only above 0.025 units per second and while the guard is
         // farther from its goal than its own radius.
